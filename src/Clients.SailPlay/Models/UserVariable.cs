@@ -1,5 +1,3 @@
-using Clients.SailPlay.Exceptions;
-
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

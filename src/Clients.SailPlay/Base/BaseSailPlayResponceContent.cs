@@ -1,0 +1,6 @@
+namespace Clients.SailPlay.Base
+{
+    public abstract class BaseSailPlayResponceContent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Clients.SailPlay.Enums
+{
+    public enum SailPlayFailureReason
+    {
+        Timeout,
+        Dns,
+        Connection
+    }
+}

@@ -1,0 +1,6 @@
+namespace Clients.SailPlay.Models
+{
+    public class TagCategory
+    {
+    }
+}
