@@ -43,9 +43,12 @@ namespace Clients.SailPlay.Tests
             }
         }
 
-        private static void OpenRecoveryWindow(SailPlayEndpointStateService service) =>
+        private static void SwitchAndOpenRecoveryWindow(SailPlayEndpointStateService service, RestResponse refused)
+        {
+            Fail(service, Primary, refused, 3);
             typeof(SailPlayEndpointStateService).GetField("_nextRecoveryAttempt", BindingFlags.NonPublic | BindingFlags.Instance)!
                                                 .SetValue(service, DateTime.MinValue);
+        }
 
         private static TimeSpan Cooldown(SailPlayEndpointStateService service) =>
             (TimeSpan) typeof(SailPlayEndpointStateService).GetField("_currentRecoveryCooldown", BindingFlags.NonPublic | BindingFlags.Instance)!
@@ -96,8 +99,7 @@ namespace Clients.SailPlay.Tests
         {
             var service = CreateService(Primary, Secondary);
             var refused = await RefusedResponse();
-            Fail(service, Primary, refused, 3);
-            OpenRecoveryWindow(service);
+            SwitchAndOpenRecoveryWindow(service, refused);
 
             Assert.Equal(Primary, service.GetActiveServer());
 
@@ -111,8 +113,7 @@ namespace Clients.SailPlay.Tests
         {
             var service = CreateService(Primary, Secondary);
             var refused = await RefusedResponse();
-            Fail(service, Primary, refused, 3);
-            OpenRecoveryWindow(service);
+            SwitchAndOpenRecoveryWindow(service, refused);
             Assert.Equal(Primary, service.GetActiveServer());
 
             service.ProcessFailoverState(Primary, refused);
